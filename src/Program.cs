@@ -1,0 +1,9 @@
+namespace TorroRen
+{
+    using System.Windows;
+
+	public static class Program
+	{
+
+	}
+}
