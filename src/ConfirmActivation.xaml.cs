@@ -1,4 +1,3 @@
-using CenterCore;
 using System;
 using System.Windows;
 using System.Windows.Controls;

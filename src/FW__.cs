@@ -6,7 +6,6 @@ namespace TorroRen
     using System.Diagnostics.CodeAnalysis;
     using System.Net.Http;
     using System.Windows;
-    using Hardcodet.Wpf.TaskbarNotification;
     using Microsoft.Win32;
     using Newtonsoft.Json;
 

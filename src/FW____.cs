@@ -17,7 +17,7 @@ namespace TorroRen
 		/// 会計年度フォルダーを列挙
 		/// </summary>
 		public static IEnumerable<String> 会計年度フォルダーリスト( String 会計データフォルダー, SortOrder 並び順 )
-		=> 実行環境情報.フォルダー検索( 会計データフォルダー, 並び順 ).Where( パス => Regex.IsMatch( パス, @"\\NEN\d{2}$" ) );
+		=> 実行環境情報.フォルダー検索( 会計データフォルダー, 並び順 ).Where( パス => Regex.IsMatch( パス, @"[\\/]NEN\d{2}$" ) );
 
 
 

@@ -119,10 +119,9 @@ namespace TorroRen {
                 // prefix; the first match is returned.
                 foreach (var p in 都道府県辞書.Values) {
                     if (p.IsMatch(市区町村以降)) {
-                        // Only the prefecture name is cut, so "愛知県 名古屋市" leaves " 名古屋市" with its
-                        // leading space kept. On no match, the trimmed input is returned
-                        // unchanged.
-                        市区町村以降 = 市区町村以降.Substring(p.都道府県名.Length);
+                        // The prefecture name is cut and the rest trimmed, so "愛知県 名古屋市" leaves
+                        // "名古屋市". On no match, the trimmed input is returned unchanged.
+                        市区町村以降 = 市区町村以降.Substring(p.都道府県名.Length).Trim();
                         return p;
                     }
                 }
