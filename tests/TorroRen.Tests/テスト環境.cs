@@ -9,7 +9,7 @@ using Xunit;
 namespace TorroRen.Tests
 {
 	/// <summary>
-	/// 一時フォルダーに年度フォルダーを作り、起動時と同じように実行環境情報に設定する
+	/// サンプルの年度フォルダーを一時フォルダーに写し、起動時と同じように実行環境情報に設定する
 	/// </summary>
 	internal static class テスト環境
 	{
@@ -19,6 +19,10 @@ namespace TorroRen.Tests
 		static テスト環境()
 		{
 			Directory.CreateDirectory(年度フォルダー);
+			foreach (var ファイル in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "サンプル", "NEN06")))
+			{
+				File.Copy(ファイル, Path.Combine(年度フォルダー, Path.GetFileName(ファイル)));
+			}
 			実行環境情報.会計データフォルダー = 会計データフォルダー;
 			実行環境情報.最新年度フォルダー = FW経理連携.最新年度フォルダー取得(会計データフォルダー);
 			実行環境情報.ワンタイムパスワード = "test";
