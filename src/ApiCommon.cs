@@ -150,7 +150,7 @@ namespace TorroRen
                     送信要求.Content = 送信内容;
                 }
 
-                var 応答 = await クライアント.SendAsync(送信要求);
+                using var 応答 = await クライアント.SendAsync(送信要求);
                 // Any status other than 200 throws, including other 2xx codes. Only the response
                 // headers are logged in that case, and the body is never read.
                 if (応答.StatusCode != HttpStatusCode.OK)
@@ -191,7 +191,7 @@ namespace TorroRen
                     送信要求.Content = 送信内容;
                 }
 
-                var 応答 = await クライアント.SendAsync(送信要求);
+                using var 応答 = await クライアント.SendAsync(送信要求);
                 if (応答.StatusCode != HttpStatusCode.OK)
                 {
                     //  受信ログを記録する

@@ -40,7 +40,7 @@ namespace TorroRen
             get => NotUseAdviser.IsChecked != true ? アプリ設定.有効無効コード.有効 : アプリ設定.有効無効コード.無効;
             set
             {
-                // 未設定 is shown as "use", which matches how the initial value is derived.
+                // 未設定 is shown as "use" preselected.
                 if (value == アプリ設定.有効無効コード.未設定 || value == アプリ設定.有効無効コード.有効)
                 {
                     UseAdviser.IsChecked = true;
@@ -65,9 +65,9 @@ namespace TorroRen
         /// <returns></returns>
         public static アプリ設定.有効無効コード 機能有効化確認(アプリ設定 状態)
         {
-            // Anything other than 無効, including 未設定, counts as 有効, so a first run opens with "use"
-            // preselected and an unset state is treated as already enabled.
-            アプリ設定.有効無効コード 初期値 = 状態.アプリ状態 == アプリ設定.有効無効コード.無効 ? アプリ設定.有効無効コード.無効 : アプリ設定.有効無効コード.有効;
+            // 未設定 is kept as it is: the window shows it as "use", a first activation is stamped,
+            // and closing with X leaves it unset.
+            アプリ設定.有効無効コード 初期値 = 状態.アプリ状態;
 
             // ウィンドウのインスタンス化、プロパティへの初期値の設定
             ConfirmActivation confirmActivation = new ConfirmActivation
@@ -82,8 +82,8 @@ namespace TorroRen
                 if (confirmActivation.アプリ状態 == アプリ設定.有効無効コード.有効)
                 {
                     実行環境情報.アプリ状態 = アプリ設定.有効無効コード.有効;
-                    // The activation time is stamped only on a change from disabled to enabled;
-                    // re-confirming an enabled state keeps the earlier timestamp.
+                    // The activation time is stamped only on a change from unset or disabled to
+                    // enabled; re-confirming an enabled state keeps the earlier timestamp.
                     if (初期値 != アプリ設定.有効無効コード.有効)
                         実行環境情報.アプリ有効化日時UTC = DateTime.UtcNow;
                 }

@@ -31,8 +31,8 @@ namespace TorroRen
 			get
 			{
 				// The phone number is not part of the key, so a change only in tel still counts as
-				// no difference.
-				string key = $"{company_name}{found_date}{(int)company_type}{address1}{address2}{closing_date}";
+				// no difference. Fields are separated, so text moved between them changes the key.
+				string key = $"{company_name}\n{found_date}\n{(int)company_type}\n{address1}\n{address2}\n{closing_date}";
 				var source = Encoding.UTF8.GetBytes( key );
 				using( var sha256 = SHA256.Create() )
 				{

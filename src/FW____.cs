@@ -118,7 +118,7 @@ namespace TorroRen
 				{
 					// The read waits for the link program to exit so the temp file is complete
 					// before it is opened.
-					Process.Start( startProcessInfo ).WaitForExit( );
+					using( var プロセス = Process.Start( startProcessInfo ) ) プロセス.WaitForExit( );
 				}
 				catch( InvalidOperationException e )
 				{
@@ -290,7 +290,7 @@ namespace TorroRen
 
 				try
 				{
-					Process.Start( startProcessInfo ).WaitForExit( );
+					using( var プロセス = Process.Start( startProcessInfo ) ) プロセス.WaitForExit( );
 				}
 				catch( InvalidOperationException e )
 				{

@@ -371,9 +371,9 @@ namespace TorroRen
 			{
 				foreach (var 月次試算表 in this)
 				{
-					// Compares against date-only bounds, so an entry on the last day with a time
-					// of day after midnight falls outside the month.
-					if (月次試算表.月初日 <= 日付 && 日付 <= 月次試算表.月末日)
+					// The bounds are date-only, so the end is compared by date: an entry on the last
+					// day with a time of day still falls in the month.
+					if (月次試算表.月初日 <= 日付 && 日付.Date <= 月次試算表.月末日)
 					{
 						return 月次試算表;
 					}

@@ -10,6 +10,7 @@ namespace TorroRen.Tests
 		[InlineData("1900", FW科目区分.BS借方負, true, false, FW集計表区分.BS)]
 		[InlineData("4110", FW科目区分.BS貸方正, false, true, FW集計表区分.BS)]
 		[InlineData("8050", FW科目区分.PL貸方負, false, false, FW集計表区分.PL)]
+		[InlineData("8150", FW科目区分.PL借方正, true, true, FW集計表区分.PL)]
 		[InlineData("8220", FW科目区分.PL借方正, true, true, FW集計表区分.PL)]
 		[InlineData("0", FW科目区分.諸口, false, false, FW集計表区分.NoTable)]
 		[InlineData("1850", FW科目区分.諸口, false, false, FW集計表区分.NoTable)]
