@@ -128,11 +128,11 @@ namespace TorroRen
             {
                 return 対象業種 == FW業種.法人;
             }
-            foreach (string 対応ステップ文字列 in 対応業種Text.Split(','))
+            foreach (string 対応業種文字列 in 対応業種Text.Split(','))
             {
                 try
                 {
-                    if ((FW業種)Enum.Parse(typeof(FW業種), 対応ステップ文字列.Trim()) == 対象業種)
+                    if ((FW業種)Enum.Parse(typeof(FW業種), 対応業種文字列.Trim()) == 対象業種)
                         return true;
                 }
                 catch (FormatException) { }

@@ -76,8 +76,8 @@ namespace TorroRen
         /// </summary>
         protected void 市区町村リスト更新()
         {
-            JIS都道府県.都道府県? 都道府県s = 都道府県.SelectedItem as JIS都道府県.都道府県;
-            市区町村.ItemsSource = JIS都道府県.市区町村一覧(都道府県s?.都道府県コード);
+            JIS都道府県.都道府県? 選択都道府県 = 都道府県.SelectedItem as JIS都道府県.都道府県;
+            市区町村.ItemsSource = JIS都道府県.市区町村一覧(選択都道府県?.都道府県コード);
             // Selects the first city after each prefecture change. When the list is empty the
             // index becomes -1, and registering stays disabled until a city can be chosen.
             市区町村.SelectedIndex = 0;
@@ -231,15 +231,15 @@ namespace TorroRen
                 初期会社情報.社員数 = DB会社情報.社員数;
             }
 
-            CompanyInfo searchWindow = new()
+            CompanyInfo companyInfo = new()
             {
                 再設定 = 再設定,
                 会社情報 = 初期会社情報
             };
             // A dialog that is closed without setting DialogResult returns null, which is treated
             // as a cancel.
-            bool dialogResult = searchWindow.ShowDialog().GetValueOrDefault();
-            return dialogResult ? searchWindow.入力内容取得() : null;
+            bool dialogResult = companyInfo.ShowDialog().GetValueOrDefault();
+            return dialogResult ? companyInfo.入力内容取得() : null;
         }
 
 

@@ -48,7 +48,7 @@ namespace TorroRen
 		public static Int32 和暦年を西暦年へ( this Int32 和暦年 )
 			=> 和暦年 + ( 和暦年.Is平成年() ? FW日付.西暦オフセット_平成 : FW日付.西暦オフセット_令和 );
 
-		public static ( Int32 和暦年, String 元号 ) 西暦年を和暦念へ(  this Int32 西暦年 )
+		public static ( Int32 和暦年, String 元号 ) 西暦年を和暦年へ(  this Int32 西暦年 )
 		{
 			// Each offset is the last Western year counted under the previous era, so 1989 falls
 			// through to Heisei year 1 and 2019 to Reiwa year 1.

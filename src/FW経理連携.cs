@@ -278,14 +278,14 @@ namespace TorroRen
 		/// </summary>
 		private static 残高と仕訳 _仕訳読み取り( string 年度フォルダー, DateTime 期首日付, DateTime 期末日付 )
 		{
-			var receive = Path.Combine( Path.GetTempPath( ), Resources.仕訳受領ファイル名 );
+			var 一時ファイル = Path.Combine( Path.GetTempPath( ), Resources.仕訳受領ファイル名 );
 			try
 			{
 				var startProcessInfo = new ProcessStartInfo
 				{
 					FileName = 実行環境情報.FW連携Exeパス,
 					UseShellExecute = true,
-					Arguments = $"\"{年度フォルダー}\" {実行環境情報.ワンタイムパスワード} 2 \"{receive}\"",
+					Arguments = $"\"{年度フォルダー}\" {実行環境情報.ワンタイムパスワード} 2 \"{一時ファイル}\"",
 				};
 
 				try
@@ -294,51 +294,51 @@ namespace TorroRen
 				}
 				catch( InvalidOperationException e )
 				{
-					ログファイル.受信ログ記録( $"{実行環境情報.FW連携Exeパス} \"{年度フォルダー}\" *** 2 \"{receive}\"", e );
+					ログファイル.受信ログ記録( $"{実行環境情報.FW連携Exeパス} \"{年度フォルダー}\" *** 2 \"{一時ファイル}\"", e );
 					return null;
 				}
 				catch( ArgumentException e )
 				{
-					ログファイル.受信ログ記録( $"{実行環境情報.FW連携Exeパス} \"{年度フォルダー}\" *** 2 \"{receive}\"", e );
+					ログファイル.受信ログ記録( $"{実行環境情報.FW連携Exeパス} \"{年度フォルダー}\" *** 2 \"{一時ファイル}\"", e );
 					return null;
 				}
 				catch( Win32Exception e )
 				{
-					ログファイル.受信ログ記録( $"{実行環境情報.FW連携Exeパス} \"{年度フォルダー}\" *** 2 \"{receive}\"", e );
+					ログファイル.受信ログ記録( $"{実行環境情報.FW連携Exeパス} \"{年度フォルダー}\" *** 2 \"{一時ファイル}\"", e );
 					return null;
 				}
 
 
-				if( File.Exists( receive ) == false )
+				if( File.Exists( 一時ファイル ) == false )
 				{
-					ログファイル.受信ログ記録( $"{receive}", new FileNotFoundException( ) );
+					ログファイル.受信ログ記録( $"{一時ファイル}", new FileNotFoundException( ) );
 					return null;
 				}
 
 				try
 				{
-					using( var reader = new System.IO.StreamReader( receive, Encoding.GetEncoding( 932 ) ) )
+					using( var reader = new System.IO.StreamReader( 一時ファイル, Encoding.GetEncoding( 932 ) ) )
 					{
 						return 仕訳ファイル読み取り( reader, 期首日付, 期末日付 );
 					}
 				}
 				catch( ArgumentException e )
 				{
-					ログファイル.受信ログ記録( $"{receive}", e );
+					ログファイル.受信ログ記録( $"{一時ファイル}", e );
 				}
 				catch( OutOfMemoryException e )
 				{
-					ログファイル.受信ログ記録( $"{receive}", e );
+					ログファイル.受信ログ記録( $"{一時ファイル}", e );
 				}
 				catch( IOException e )
 				{
-					ログファイル.受信ログ記録( $"{receive}", e );
+					ログファイル.受信ログ記録( $"{一時ファイル}", e );
 				}
 				return null;
 			}
 			finally
 			{
-				if( File.Exists( receive ) == true ) File.Delete( receive );
+				if( File.Exists( 一時ファイル ) == true ) File.Delete( 一時ファイル );
 			}
 		}
 
