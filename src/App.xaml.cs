@@ -112,7 +112,7 @@ namespace TorroRen
             foreach (Process 同名プロセス in 全プロセス)
             {
                 同名プロセス情報リスト.Add(new プロセス情報(同名プロセス));
-                if (((同名プロセス.Id) != 自分.Id))
+                if (同名プロセス.Id != 自分.Id)
                 {
                     自分以外が存在した = true;
                 }

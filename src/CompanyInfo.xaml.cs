@@ -59,16 +59,11 @@ namespace TorroRen
             // A count of 0 or less, including a missing company, is shown as an empty box rather
             // than "0".
             社員数.Text = 社員数値 <= 0 ? string.Empty : 社員数値.ToString();
-            郵便番号1.Text = 会社情報
-?.郵便番号1 ?? "";
-            郵便番号2.Text = 会社情報
-?.郵便番号2 ?? "";
-            都道府県.SelectedItem = JIS都道府県.都道府県コード検索(会社情報
-?.都道府県コード);
-            市区町村.SelectedItem = JIS都道府県.市区町村コード検索(会社情報
-?.市区町村コード);
-            町名.Text = 会社情報
-?.町名;
+            郵便番号1.Text = 会社情報?.郵便番号1 ?? "";
+            郵便番号2.Text = 会社情報?.郵便番号2 ?? "";
+            都道府県.SelectedItem = JIS都道府県.都道府県コード検索(会社情報?.都道府県コード);
+            市区町村.SelectedItem = JIS都道府県.市区町村コード検索(会社情報?.市区町村コード);
+            町名.Text = 会社情報?.町名;
         }
 
         /// <summary>
@@ -238,8 +233,7 @@ namespace TorroRen
             };
             // A dialog that is closed without setting DialogResult returns null, which is treated
             // as a cancel.
-            bool dialogResult = companyInfo.ShowDialog().GetValueOrDefault();
-            return dialogResult ? companyInfo.入力内容取得() : null;
+            return companyInfo.ShowDialog().GetValueOrDefault() ? companyInfo.入力内容取得() : null;
         }
 
 

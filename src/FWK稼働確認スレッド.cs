@@ -27,7 +27,7 @@ namespace TorroRen
                         }
                     }
                 }
-                catch (System.Threading.Tasks.TaskCanceledException ex)
+                catch (System.Threading.Tasks.TaskCanceledException)
                 {
                 }
                 ログファイル.受信ログ記録();

@@ -93,8 +93,8 @@ namespace TorroRen
 			var fwk会社情報 = FWK会社情報ファイル読み取り( 年度フォルダー );
 			if( fwk会社情報 != null )
 			{
-				// Without a saved municipality code, "13101" is used as the lookup key.
-				var 現在の設定 = JIS都道府県.市区町村コード検索( 最新設定?.市区町村コード ?? "13101" );
+				// Without a saved municipality code, the default municipality code is used as the lookup key.
+				var 現在の設定 = JIS都道府県.市区町村コード検索( 最新設定?.市区町村コード ?? JIS都道府県.デフォルト市区町村コード );
 				return 会社情報変換( fwk会社情報, 現在の設定 );
 			}
 			return default;
@@ -268,9 +268,7 @@ namespace TorroRen
 			 ( string 年度フォルダー, DateTime 期首日付, DateTime 期末日付 )
 		{
 			// A failed read yields an empty result for the period instead of null.
-			var r = _仕訳読み取り( 年度フォルダー, 期首日付, 期末日付 );
-			if( r != null ) return r;
-			return new 残高と仕訳( 期首日付, 期末日付 );
+			return _仕訳読み取り( 年度フォルダー, 期首日付, 期末日付 ) ?? new 残高と仕訳( 期首日付, 期末日付 );
 		}
 
 		/// <summary>

@@ -221,7 +221,7 @@ namespace TorroRen
             [JsonIgnore]
             public DateTime? 創業日
             {
-                get => !Is非起業 ? 創業日内部表現 : (DateTime?)null;
+                get => !Is非起業 ? 創業日内部表現 : null;
                 set => 創業日内部表現 = value;
             }
 

@@ -36,7 +36,7 @@ namespace TorroRen
             {
                 headers.Add("Authorization", $"Bearer {アクセストークン}");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }

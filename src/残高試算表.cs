@@ -148,7 +148,7 @@ namespace TorroRen
 			}
 		}
 
-		public class 科目情報 : Object
+		public class 科目情報
 		{
 			/// <summary>
 			/// 科目ID
